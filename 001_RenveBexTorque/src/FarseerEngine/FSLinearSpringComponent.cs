@@ -1,0 +1,20 @@
+#region Using Directives
+using Microsoft.Xna.Framework;
+#endregion
+
+
+namespace RenveBex.Torque.FarseerEngine
+{
+    public class FSLinearSpringComponent : FSSpringComponent
+    {
+        public override void InterpolateTick(float k)
+        {
+            // A skeleton adapter takes precedence; only without one is the renderer moved, copying
+            // position but never rotation.
+            if (SkeletonAdapter != null)
+                SkeletonAdapter.InterpolationTick();
+            else
+                Renderer.Transform.Position = FSHostObject.Transform.Position;
+        }
+    }
+}
