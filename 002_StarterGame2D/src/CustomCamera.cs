@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.GUI;
-using RenveBex.Torque.GUI.Forms;
 using RenveBex.Torque.Materials;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T2D;

@@ -1,8 +1,6 @@
 using RenveBex.Torque.Core;
-using RenveBex.Torque.Debugging;
 using RenveBex.Torque.Materials;
 using RenveBex.Torque.GameUtil;
-using RenveBex.Torque.Audio;
 using RenveBex.Torque.GUI;
 using RenveBex.Torque.Sim;
 namespace StarterGame2D
@@ -104,7 +102,7 @@ namespace StarterGame2D
             _bgm.Stop(Microsoft.Xna.Framework.Audio.AudioStopOptions.Immediate);
             _lose = _soundBank.GetCue("lose");
             _lose.Play();
-            GuiGameover gameOver = new GuiGameover();
+            GuiLoseScreen gameOver = new GuiLoseScreen();
             GUICanvas.Instance.SetContentControl(gameOver);
             
             // Lets ShowMainMenu stop the lose music from now on.
@@ -113,7 +111,7 @@ namespace StarterGame2D
 
         public void ShowCredits()
         {
-            GuiCredits credits = new GuiCredits();
+            GuiCreditsScreen credits = new GuiCreditsScreen();
             GUICanvas.Instance.SetContentControl(credits);
         }
         public void ShowWin()
@@ -121,7 +119,7 @@ namespace StarterGame2D
             _bgm.Stop(Microsoft.Xna.Framework.Audio.AudioStopOptions.Immediate);
             _win = _soundBank.GetCue("win");
             _win.Play();
-            GuiWin win = new GuiWin();
+            GuiWinScreen win = new GuiWinScreen();
             GUICanvas.Instance.SetContentControl(win);
             // Win reads true from here on; nothing shown resets it.
             _finished = true;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using RenveBex.Torque.Core;
-using RenveBex.Torque.Platform;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.MathUtil;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.GUI;
 using RenveBex.Torque.MathUtil;
-using RenveBex.Torque.Platform;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T2D;
 using Microsoft.Xna.Framework;

@@ -66,7 +66,7 @@ namespace StarterGame2D
         public string GetNameByPosition(int index)
         {
             // The index must be between 0 and Count - 1, or the list throws.
-            return _listItems[index].Name;
+            return _listItems[index].ItemName;
         }
 
         /// <summary>

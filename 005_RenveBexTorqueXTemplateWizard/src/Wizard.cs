@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Microsoft.VisualStudio.TemplateWizard;
 using EnvDTE;
 using EnvDTE80;
-using System.Windows.Forms;
 
 
 namespace RenveBex.TorqueX.TemplateWizard

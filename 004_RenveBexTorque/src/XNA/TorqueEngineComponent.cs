@@ -4,7 +4,6 @@ using System.Reflection;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.Materials;
 using RenveBex.Torque.RenderManager;
-using RenveBex.Torque.SceneGraph;
 using RenveBex.Torque.Util;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;

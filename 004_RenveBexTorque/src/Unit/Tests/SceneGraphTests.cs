@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input;
 
 using RenveBex.Torque.T2D;
 using RenveBex.Torque.Core.Xml;
-using RenveBex.Torque.SceneGraph;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.MathUtil;
 

@@ -3,6 +3,7 @@ using System;
 using Microsoft.Xna.Framework;
 
 using RenveBex.Torque.Core.Xml;
+using RenveBex.Torque.Unit;
 using RenveBex.Torque.Util;
 
 namespace RenveBex.Torque.Core.Tests.Xml
