@@ -35,11 +35,11 @@ namespace StarterGame2D
             if (_sceneObject.Physics.VelocityX > 0.0f)
                 _sceneObject.Physics.VelocityX = -(_sceneObject.Physics.VelocityX);
             else if (_sceneObject.Physics.VelocityX < 0.0f)
-                _sceneObject.Physics.VelocityX = (_sceneObject.Physics.VelocityX);
+                _sceneObject.Physics.VelocityX = -(_sceneObject.Physics.VelocityX);
             else if (_sceneObject.Physics.VelocityY > 0.0f)
                 _sceneObject.Physics.VelocityY = -(_sceneObject.Physics.VelocityY);
             else if (_sceneObject.Physics.VelocityY < 0.0f)
-                _sceneObject.Physics.VelocityY = (_sceneObject.Physics.VelocityY);
+                _sceneObject.Physics.VelocityY = -(_sceneObject.Physics.VelocityY);
         }
 
         #region ITickObject Members
