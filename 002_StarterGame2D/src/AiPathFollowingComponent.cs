@@ -1,5 +1,6 @@
 using System;
 
+using Microsoft.Xna.Framework;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.T2D;
@@ -62,11 +63,11 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            // Copies only the path name and the reverse flag. Speed and Active keep their defaults
-            // on the copy.
             AiPathFollowingComponent pc = (AiPathFollowingComponent)obj;
             pc.PathName = PathName;
             pc.ReverseAtEndOfPath = ReverseAtEndOfPath;
+            pc.Speed = Speed;
+            pc.Active = Active;
         }
 
         protected override bool _OnRegister(TorqueObject owner)
@@ -141,8 +142,8 @@ namespace StarterGame2D
 					//                     now AFTER changing the offset, we need to find the
 					//                     new (and valid) path's name
 					nextPathName = _pathName + (_currentPathNode).ToString();
-					// If this lookup also fails, _targetObject stays null for the steering tick
-					// that follows.
+					// If this lookup also fails, _targetObject stays null and the steering tick
+					// that follows halts the object.
 					_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(nextPathName);
 				}
 
@@ -150,6 +151,12 @@ namespace StarterGame2D
 			}
             //// otherwise, continue in the same direction
 			else {
+				// No node to steer to (a single node, none, or no path name): stand still.
+				if (_targetObject == null)
+				{
+					_sceneObject.Physics.Velocity = Vector2.Zero;
+					return;
+				}
 				// Look at the target before moving.
 				float angle = T2DVectorUtil.AngleFromTarget(_sceneObject.Position,
 					_targetObject.Position);

@@ -77,11 +77,12 @@ namespace StarterGame2D
         {
             base.CopyTo(obj);
 
-            // AttackDistance and TargetObject are not copied to the clone.
             AiPlayerChaseComponent c = (AiPlayerChaseComponent)obj;
             c.AIType = AIType;
             c.Active = Active;
             c.Speed = Speed;
+            c.TargetObject = TargetObject;
+            c.AttackDistance = AttackDistance;
         }
         #endregion
 

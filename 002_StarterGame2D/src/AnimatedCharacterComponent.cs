@@ -351,10 +351,7 @@ namespace StarterGame2D
         const int GamePadFireButton = 1024;
 
         float previous_direction;
-        /// <summary>
-        /// Static: every instance moves whichever scene object registered last.
-        /// </summary>
-        static T2DSceneObject _sceneObject;
+        T2DSceneObject _sceneObject;
 
         T2DAnimationData _animNorth;
 

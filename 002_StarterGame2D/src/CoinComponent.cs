@@ -59,6 +59,8 @@ namespace StarterGame2D
             CoinComponent newObject = obj as CoinComponent;
 
             newObject._waveBank = _waveBank;
+            newObject.Points = Points;
+            newObject.Quantity = Quantity;
         }
 
         public static void ProcessInventoryAdd
@@ -77,9 +79,9 @@ namespace StarterGame2D
             if (player.Lives > 0)
             {
 
-                // _quantity and _points are static, so every coin awards the values set on the
-                // last instance whose properties were assigned.
-                player.PlayerScores(_quantity, _points);
+                // Each coin awards its own quantity and points.
+                CoinComponent coin = ourObject.Components.FindComponent<CoinComponent>();
+                player.PlayerScores(coin.Quantity, coin.Points);
                 new GuiPlay();
                 _crunch = _soundBank.GetCue("crunch");
                 _crunch.Play();
@@ -109,9 +111,9 @@ namespace StarterGame2D
         }
         #endregion
         #region Member variables
-        static int _points;
+        int _points;
 
-        static int _quantity;
+        int _quantity;
 
         WaveBank _waveBank;
         static SoundBank _soundBank;

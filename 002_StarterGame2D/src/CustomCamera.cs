@@ -40,13 +40,11 @@ namespace StarterGame2D
 
         }
 
-        /// <summary>
-        /// The tracked object is not copied, so clones mount the camera to null.
-        /// </summary>
         public override void CopyTo(TorqueComponent obj)
         {
 
             base.CopyTo(obj);
+            ((CustomCamera)obj).CameraWillMountTo = CameraWillMountTo;
 
         }
 

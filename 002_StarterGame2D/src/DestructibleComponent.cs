@@ -60,14 +60,14 @@ namespace StarterGame2D
         }
 
         /// <summary>
-        /// Destruction happens each call where health is at or below zero, so hits before the
-        /// deferred delete also decrement Badguys again.
+        /// Destruction happens once, on the first call where health is at or below zero; hits
+        /// before the deferred delete only lower health further.
         /// </summary>
         public void ReduceHealth(float value, TorqueObject damageSource)
         {
             _health -= value;
 
-            if (_health <= 0f)
+            if (_health <= 0f && !Owner.MarkForDelete)
             {
                 if (_destructionEffect != null)
                 {

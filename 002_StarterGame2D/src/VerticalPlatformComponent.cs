@@ -14,11 +14,7 @@ namespace StarterGame2D
     {
         private int _y_speed;
         private int _x_speed;
-        /// <summary>
-        /// Static, so every instance shares one object: the callback always acts on whichever
-        /// platform registered last, not on the object that collided.
-        /// </summary>
-        private static T2DSceneObject _sceneObject;
+        private T2DSceneObject _sceneObject;
         public T2DSceneObject SceneObject { get { return Owner as T2DSceneObject; } }
 
         public int Y_Speed { get { return _y_speed; } set { _y_speed = value; } }
@@ -32,14 +28,14 @@ namespace StarterGame2D
         /// </summary>
         public static void ReverseVelocity(T2DSceneObject ourObject, T2DSceneObject theirObject, T2DCollisionInfo info, ref T2DResolveCollisionDelegate resolve, ref T2DCollisionMaterial physicsMaterial)
         {
-            if (_sceneObject.Physics.VelocityX > 0.0f)
-                _sceneObject.Physics.VelocityX = -(_sceneObject.Physics.VelocityX);
-            else if (_sceneObject.Physics.VelocityX < 0.0f)
-                _sceneObject.Physics.VelocityX = -(_sceneObject.Physics.VelocityX);
-            else if (_sceneObject.Physics.VelocityY > 0.0f)
-                _sceneObject.Physics.VelocityY = -(_sceneObject.Physics.VelocityY);
-            else if (_sceneObject.Physics.VelocityY < 0.0f)
-                _sceneObject.Physics.VelocityY = -(_sceneObject.Physics.VelocityY);
+            if (ourObject.Physics.VelocityX > 0.0f)
+                ourObject.Physics.VelocityX = -(ourObject.Physics.VelocityX);
+            else if (ourObject.Physics.VelocityX < 0.0f)
+                ourObject.Physics.VelocityX = -(ourObject.Physics.VelocityX);
+            else if (ourObject.Physics.VelocityY > 0.0f)
+                ourObject.Physics.VelocityY = -(ourObject.Physics.VelocityY);
+            else if (ourObject.Physics.VelocityY < 0.0f)
+                ourObject.Physics.VelocityY = -(ourObject.Physics.VelocityY);
         }
 
         #region ITickObject Members

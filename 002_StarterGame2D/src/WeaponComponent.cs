@@ -119,6 +119,7 @@ namespace StarterGame2D
             newObject.HitPoints = HitPoints;
             newObject.ShotSpeed = ShotSpeed;
             newObject.ProjectileTemplate = ProjectileTemplate;
+            newObject.FireWeaponEventName = FireWeaponEventName;
         }
 
         /// <summary>
@@ -226,7 +227,8 @@ namespace StarterGame2D
             // The event name must be set before registration; it is read only here.
             _fireweaponEvent = new TorqueEvent<string>(_fireweaponEventName);
 
-            TorqueEventManager.Instance.MgrListenEvents<string>(_fireweaponEvent, FireEventHandler, null);
+            // Listening ends when the owner is unregistered.
+            TorqueEventManager.Instance.MgrListenEvents<string>(_fireweaponEvent, FireEventHandler, owner);
 
             return true;
         }

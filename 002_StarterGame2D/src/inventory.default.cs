@@ -98,9 +98,9 @@ namespace StarterGame2D
         /// </summary>
         public void SwitchToNextItem()
         {
-            // Wraps from the last item to 0. With no items, the selection stays at 0.
+            // Wraps from the last item to 0. With no items, the selection becomes -1.
             if ((CurrentlySelectedItemID + 1) >= _maxItems)
-                CurrentlySelectedItemID = 0;
+                CurrentlySelectedItemID = (_maxItems > 0) ? 0 : -1;
             else
                 CurrentlySelectedItemID += 1;
         }
@@ -190,10 +190,10 @@ namespace StarterGame2D
         /// <param name="name"></param>
         public void RemoveItem(string name)
         {
-            // Items are looked up by name. The count and selection change even when no item with
-            // that name exists.
+            // Items are looked up by name. Nothing changes when no item with that name exists.
             InventoryItemComponent item = GetItemByName(name);
-            _listItems.Remove(item);
+            if (!_listItems.Remove(item))
+                return;
             _maxItems--;
             // Selection moves back one place rather than tracking the removed item. Example:
             // selection 2 becomes 1.

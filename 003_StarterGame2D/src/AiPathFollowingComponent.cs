@@ -99,6 +99,8 @@ namespace StarterGame2D
 			AiPathFollowingComponent component = (AiPathFollowingComponent)obj;
 			component.PathName = PathName;
 			component.ReverseAtEndOfPath = ReverseAtEndOfPath;
+			component.Speed = Speed;
+			component.Active = Active;
 		}
 
 		protected override bool _OnRegister(TorqueObject owner)
@@ -162,8 +164,13 @@ namespace StarterGame2D
 
 				TargetShipName = PathName + _currentPathNode.ToString();
 				_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(TargetShipName);
-				// Throws if the current node is missing, for example when a wrapped path has no
-				// node 0.
+				// A missing current node, for example past the end of the path or a wrapped path
+				// with no node 0, halts the object.
+				if (_targetObject == null)
+				{
+					_sceneObject.Physics.Velocity = Vector2.Zero;
+					return;
+				}
 				float angle = T2DVectorUtil.AngleFromTarget(_sceneObject.Position, _targetObject.Position);
 				_sceneObject.Physics.Velocity = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _targetObject.Position, _speed);
 				float diff = Vector2.Distance(_sceneObject.Position, _targetObject.Position);

@@ -101,6 +101,7 @@ namespace StarterGame2D
 			// Health is copied as it stands, so a clone of a damaged template starts damaged.
 			component.Health = Health;
 			component.DestructionEffect = DestructionEffect;
+			component.SoundEffect = SoundEffect;
 		}
 
 		/// <summary>
@@ -111,10 +112,10 @@ namespace StarterGame2D
 		/// <param name="damageSource">Where the damage is coming from (not currently used).</param>
 		public void ReduceHealth(float value, TorqueObject damageSource)
 		{
-			// No lower bound. Health can go negative, and each later hit on an object already
-			// marked for deletion runs the destruction steps again.
+			// No lower bound. Health can go negative, but the destruction steps run only once,
+			// not again for later hits on an object already marked for deletion.
 			_health -= value;
-			if (_health <= 0)
+			if (_health <= 0 && !Owner.MarkForDelete)
 			{
 				//do the effect/delete
 				if (!_soundEffect.Equals(""))

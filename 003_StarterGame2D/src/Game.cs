@@ -219,8 +219,9 @@ namespace StarterGame2D
             // Every piece is built with hasTail true, so only index 12 is switched off.
             _katArray[12].hasTail = false; // need to redo this at game restart because of static issues
 
-            // Appends 26 nodes, Path0 to Path25, in index order. The list is added to, not
-            // replaced.
+            // Fills the list with 26 nodes, Path0 to Path25, in index order, replacing those of
+            // an earlier game.
+            _pathList.Clear();
             for (int i = 0; i <= 25; ++i)
             {                
                 _pathList.Add(TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Path" + i.ToString()));

@@ -182,8 +182,6 @@ namespace StarterGame2D
 		/// <param name="obj">The component to copy to.</param>
 		public override void CopyTo(TorqueComponent obj)
 		{
-			// Direction is not copied, so a clone keeps its default vector unless DirectionAngle
-			// or Direction is set again.
 			base.CopyTo(obj);
 			WeaponComponent component = obj as WeaponComponent;
 
@@ -192,6 +190,7 @@ namespace StarterGame2D
 			component.ShotSpeed = ShotSpeed;
 			component.ProjectileTemplate = ProjectileTemplate;
 			component.FireWeaponEventName = FireWeaponEventName;
+			component.Direction = Direction;
 		}
 
 		/// <summary>
@@ -410,11 +409,11 @@ namespace StarterGame2D
 
 		protected override bool _OnRegister(TorqueObject owner)
 		{
-			// The fire event listener is created only when the owner is a scene object. The event
-			// name must be set before registration.
+			// The fire event listener is created only when the owner is a scene object, and ends
+			// when the owner is unregistered. The event name must be set before registration.
 			if (!base._OnRegister(owner) || !(owner is T2DSceneObject)) return false;
 			_fireweaponEvent = new TorqueEvent<string>(_fireweaponEventName);
-			TorqueEventManager.Instance.MgrListenEvents(_fireweaponEvent, FireEventHandler, null);
+			TorqueEventManager.Instance.MgrListenEvents(_fireweaponEvent, FireEventHandler, owner);
 			return true;
 		}
 

@@ -17,6 +17,8 @@ namespace StarterGame2D.Carrots.Tests
         {
             Carrots.Play(2, 5);
             T2DSceneObject carrot = Carrots.Add(5, 0, "player", CoinComponent.AddItemToInventory, Coin(1));
+            // A coin out of reach, with values of its own.
+            Carrots.Add(500, 500, "player", CoinComponent.AddItemToInventory, new CoinComponent { Points = 7, Quantity = 2 });
             Carrots.Tick(1);
             Assert.False(carrot.IsRegistered);
             Assert.True(Carrots.Saw("cue crunch play", Carrots.Counts(2, 5, 1, 100, 0)));
@@ -51,6 +53,9 @@ namespace StarterGame2D.Carrots.Tests
         {
             T2DAnimatedSprite player = Carrots.Play(3, 5);
             InventoryManagerComponent inventory = player.Components.FindComponent<InventoryManagerComponent>();
+            // Switching an empty inventory selects nothing, so using the selection does nothing.
+            inventory.SwitchToNextItem();
+            inventory.UseItem(inventory.CurrentlySelectedItemID, 1);
             Item("fireball", 2, 3, "FireWeapon");
             Item("fireball", 2, 3, "FireWeapon");
             Item("key", 1, 1, "Unlock");
@@ -78,9 +83,12 @@ namespace StarterGame2D.Carrots.Tests
             T2DAnimatedSprite player = Carrots.Play(3, 5);
             T2DAnimatedSprite far = Carrots.Ninja(0, 100, Chase(player));
             T2DAnimatedSprite near = Carrots.Ninja(0, 40, Chase(player));
+            T2DSceneObject copy = (T2DSceneObject)near.Clone();
+            TorqueObjectDatabase.Instance.Register(copy);
             Carrots.Tick(1);
             Assert.Equal(Vector2.Zero, far.Physics.Velocity);
             Assert.Equal(-20, near.Physics.VelocityY);
+            Assert.Equal(-20, copy.Physics.VelocityY);
             Assert.True(near.Components.FindComponent<AnimatedBadguyComponent>().InTheAir);
 
             Carrots.Tick(1);
@@ -96,6 +104,10 @@ namespace StarterGame2D.Carrots.Tests
             Carrots.Add(20, 50, null, null).Name = "node1";
             AiPathFollowingComponent path = new AiPathFollowingComponent { PathName = "node", Speed = 60 };
             T2DSceneObject walker = Carrots.Add(0, 50, null, null, path);
+            // With one node, or none, a follower stops once it has nowhere to go.
+            Carrots.Add(0, 80, null, null).Name = "lone0";
+            T2DSceneObject lone = Carrots.Add(5, 80, null, null, new AiPathFollowingComponent { PathName = "lone", Speed = 60 });
+            T2DSceneObject lost = Carrots.Add(0, 90, null, null, new AiPathFollowingComponent { PathName = "none", Speed = 60 });
 
             Carrots.Tick(15);
             Assert.Equal(1, path.CurrentPathNode);
@@ -103,6 +115,8 @@ namespace StarterGame2D.Carrots.Tests
             Carrots.Tick(15);
             Assert.Equal(0, path.CurrentPathNode);
             Assert.Equal(-60, walker.Physics.VelocityX, 3);
+            Assert.Equal(Vector2.Zero, lone.Physics.Velocity);
+            Assert.Equal(Vector2.Zero, lost.Physics.Velocity);
         }
 
         [Fact]
@@ -113,11 +127,15 @@ namespace StarterGame2D.Carrots.Tests
                 new VerticalPlatformComponent { Y_Speed = 60 });
             Carrots.Add(0, 70, null, null).SetObjectType(Carrots.Type("limit"), true);
             Carrots.Add(0, 30, null, null).SetObjectType(Carrots.Type("limit"), true);
+            // A platform elsewhere, registered last, keeps its course.
+            T2DSceneObject other = Carrots.Add(500, 50, "limit", VerticalPlatformComponent.Reverse,
+                new VerticalPlatformComponent { Y_Speed = 30 });
 
             Carrots.Tick(15);
             Assert.Equal(-60, platform.Physics.VelocityY);
             Carrots.Tick(25);
             Assert.Equal(60, platform.Physics.VelocityY);
+            Assert.Equal(30, other.Physics.VelocityY);
         }
 
         [Fact]

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.Core;
@@ -98,6 +99,34 @@ namespace StarterGame2D.Carrots.Tests
             Assert.Equal(0, manager.Badguys);
             Assert.Equal(1, Carrots.Count("cue explosion play"));
             Assert.Equal(new Vector2(20, 0), Assert.Single(Carrots.Registered<T2DParticleEffect>()).Position);
+
+            // Two hits in one tick destroy a ninja once.
+            DestructibleComponent twice = new DestructibleComponent { MaxHealth = 5, Health = 5 };
+            Carrots.Ninja(20, 0, twice);
+            twice.ReduceHealth(5, player);
+            twice.ReduceHealth(5, player);
+            Carrots.Tick(1);
+            Assert.Equal(0, manager.Badguys);
+            Assert.Equal(2, Carrots.Count("cue explosion play"));
+        }
+
+        [Fact]
+        public void FireEventReachesClonedWeaponsAndNoRemovedOne()
+        {
+            T2DAnimatedSprite player = Carrots.Play(3, 5);
+            T2DSceneObject removed = Carrots.Add(0, 20, null, null, new WeaponComponent
+            {
+                ProjectileTemplate = player.Components.FindComponent<WeaponComponent>().ProjectileTemplate,
+                ShotSpeed = 60, FireWeaponEventName = "FireWeapon",
+            });
+            TorqueObjectDatabase.Instance.Unregister(removed);
+            T2DSceneObject copy = (T2DSceneObject)removed.Clone();
+            copy.Position = new Vector2(0, 40);
+            TorqueObjectDatabase.Instance.Register(copy);
+            TorqueEventManager.Instance.MgrPostEvent(new TorqueEvent<string>("FireWeapon"), null);
+            List<T2DStaticSprite> shots = Carrots.Registered<T2DStaticSprite>();
+            Assert.Equal(2, shots.Count);
+            Assert.Contains(shots, shot => shot.Position == copy.Position);
         }
 
         [Fact]

@@ -86,6 +86,10 @@ namespace StarterGame2D.Caterpillar.Tests
             }
             Assert.Equal(new[] { 0, 1, 0, 1 }, nodes.Take(4));
             Assert.InRange(farthest, 29.9f, 50f);
+
+            T2DSceneObject copy = Play.Add((T2DSceneObject)segment.Clone(), "Copy", 15, 0);
+            Play.Ticks(2);
+            Assert.Equal(600f, copy.Physics.Velocity.Length(), 3);
         }
 
         [Fact]
@@ -113,9 +117,13 @@ namespace StarterGame2D.Caterpillar.Tests
             cage.Collision.CollidesWith = segments;
             cage.Collision.OnCollision = CaterpillarComponent.CaterpillarCollision;
             Play.Ticks(1);
-            AiPathFollowingComponent halted = Play.Find("Segment2").Components.FindComponent<AiPathFollowingComponent>();
+            T2DSceneObject segment2 = Play.Find("Segment2");
+            AiPathFollowingComponent halted = segment2.Components.FindComponent<AiPathFollowingComponent>();
             Assert.Equal(0, halted.Speed);
             Assert.Equal(30, halted.CurrentPathNode);
+            halted.Active = true;
+            Play.Ticks(2);
+            Assert.Equal(Vector2.Zero, segment2.Physics.Velocity);
             Assert.Equal(Score(0, 2, 13), Play.Frame);
 
             T2DSceneObject foliage = Play.Add(new T2DSceneObject(), "Foliage", 0, 300);
@@ -180,6 +188,14 @@ namespace StarterGame2D.Caterpillar.Tests
             Assert.Equal(Score(1300, 4, 13), Play.Frame);
             Play.Shoot(sting, Target("Bird", "objBird", 200, 300));
             Assert.Equal(Score(1300, 3, 13), Play.Frame);
+
+            // A gun cloned from another shoots the same way, from below the mushroom.
+            T2DSceneObject copy = (T2DSceneObject)gun.SceneObject.Clone();
+            copy.Components.FindComponent<WeaponComponent>().FireWeaponEventName = "CopyFire";
+            Play.Add(copy, "CopyFire", 0, 330);
+            TorqueEventManager.Instance.MgrPostEvent(new TorqueEvent<string>("CopyFire"), null);
+            Play.Ticks(40);
+            Assert.Equal(Score(1600, 3, 13), Play.Frame);
         }
 
         static T2DSceneObject Target(string name, string type, float x, float y)

@@ -17,7 +17,7 @@ namespace RenveBex.Torque.FarseerEngine
     /// AngleLimitJoint object.  This joint is used to keep a body within
     /// desired rotation limits.
     /// </summary>
-    public class FSAngleLimitJointComponent : FSJointComponent, ITickObject
+    public partial class FSAngleLimitJointComponent : FSJointComponent, ITickObject
     {
         /// <summary>
         /// This sets whether this joint is used to restrict an objects rotation movement or not.
@@ -50,12 +50,6 @@ namespace RenveBex.Torque.FarseerEngine
             }
             base.ProcessTick(move, dt);
         }
-
-        /// <summary>
-        /// Interpolates between last tick and current tick.
-        /// </summary>
-        /// <param name="k">Interpolation factor.</param>
-        public override void InterpolateTick(float k) { }
 
         protected override bool _OnRegister(TorqueObject owner)
         {

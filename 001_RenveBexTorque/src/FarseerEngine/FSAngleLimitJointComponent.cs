@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 
 namespace RenveBex.Torque.FarseerEngine
 {
-    public class FSAngleLimitJointComponent : FSJointComponent
+    public partial class FSAngleLimitJointComponent : FSJointComponent
     {
         #region Implementation of IFarseerRenderComponent
 

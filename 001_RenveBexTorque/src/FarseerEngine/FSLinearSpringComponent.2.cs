@@ -17,7 +17,7 @@ namespace RenveBex.Torque.FarseerEngine
     /// Attaches a linear spring to the owning scene object; the spring itself is built lazily on
     /// the first simulation tick.
     /// </summary>
-    public class FSLinearSpringComponent : FSSpringComponent, ITickObject
+    public partial class FSLinearSpringComponent : FSSpringComponent, ITickObject
     {
         /// <summary>
         /// The body to which this spring is attached to.
@@ -100,8 +100,6 @@ namespace RenveBex.Torque.FarseerEngine
             }
             base.ProcessTick(move, dt);
         }
-
-        public override void InterpolateTick(float k) { }
 
         protected override bool _OnRegister(TorqueObject owner)
         {

@@ -5,7 +5,7 @@ using Microsoft.Xna.Framework;
 
 namespace RenveBex.Torque.FarseerEngine
 {
-    public class FSLinearSpringComponent : FSSpringComponent
+    public partial class FSLinearSpringComponent : FSSpringComponent
     {
         public override void InterpolateTick(float k)
         {

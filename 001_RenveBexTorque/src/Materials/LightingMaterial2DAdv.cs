@@ -372,6 +372,7 @@ namespace RenveBex.Torque.Materials
             _IsDisposed = true;
 
             _baseTexture.Invalidate();
+            _normalMap.Invalidate();
 
             base.Dispose();
         }
@@ -405,10 +406,9 @@ namespace RenveBex.Torque.Materials
             // hardware offers pixel shader 2.0 or better.
             bool wantsSpecular = _specularPower > 0f && _specularIntensity > 0f && srs.Gfx.ShaderProfile >= ShaderProfile.PS_2_0;
 
-            // Both Unlit and Auto select the unlit technique here, even though IsLightingEnabled
-            // reports true for Auto, so parameter binding and technique choice follow different
-            // rules for Auto.
-            if(_lightingMode == LightingMode.Unlit || _lightingMode == LightingMode.Auto)
+            // Only Unlit selects the unlit technique, matching IsLightingEnabled, so Auto renders
+            // with the lighting that its bound parameters expect.
+            if(_lightingMode == LightingMode.Unlit)
             {
             	return "NoLightingTechnique";
             }

@@ -303,6 +303,9 @@ namespace RenveBex.Torque.Components
 
                     if (_contacts.Count > 0)
                         _resolveCollisions(_contacts);
+                    // The next pass goes on with the velocity the resolution left.
+                    newVel = _velocity._value;
+                    newOmega = _omega._value;
 
                     // The next pass starts from the pose this pass ended at.
                     oldPos = pos;

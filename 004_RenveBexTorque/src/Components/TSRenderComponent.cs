@@ -110,10 +110,12 @@ namespace RenveBex.Torque.Components
 
                 _shapeName = value;
                 // FileMode.Open throws if the file does not exist.
-                FileStream fs = new FileStream(_shapeName, FileMode.Open);
-                ShapeReader reader = new ShapeReader();
-                Shape shape = reader.ReadShape(fs);
-                fs.Close();
+                Shape shape;
+                using (FileStream fs = new FileStream(_shapeName, FileMode.Open))
+                {
+                    ShapeReader reader = new ShapeReader();
+                    shape = reader.ReadShape(fs);
+                }
 
                 FileInfo fileInfo = new FileInfo(_shapeName);
                 shape.mFilePath = fileInfo.DirectoryName;
@@ -216,12 +218,13 @@ namespace RenveBex.Torque.Components
             if (_shape == null || sequenceName == null)
                 return;
 
-            FileStream fs = new FileStream(sequenceName, FileMode.Open);
-            ShapeReader reader = new ShapeReader(_shape);
-            // The field is assigned directly, not through the Shape setter, so _shapeInstance and
-            // _objBox are left as they are.
-            _shape = reader.ImportSequence(fs);
-            fs.Close();
+            using (FileStream fs = new FileStream(sequenceName, FileMode.Open))
+            {
+                ShapeReader reader = new ShapeReader(_shape);
+                // The field is assigned directly, not through the Shape setter, so _shapeInstance
+                // and _objBox are left as they are.
+                _shape = reader.ImportSequence(fs);
+            }
         }
 
         /// <summary>

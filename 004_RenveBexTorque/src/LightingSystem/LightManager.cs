@@ -71,6 +71,8 @@ namespace RenveBex.Torque.LightingSystem
         public void UnregisterGlobalLight(ILightInfo light)
         {
             _registeredGlobalLights.UnregisterLight(light);
+            if (_sunLight == light)
+                _sunLight = null;
         }
 
         public void RegisterLocalLight(ILightInfo light)
@@ -358,7 +360,8 @@ namespace RenveBex.Torque.LightingSystem
         public static CompareLightsByScore Instance = new CompareLightsByScore();
         public int Compare(ILightInfo x, ILightInfo y)
         {
-            return x.Score - y.Score;
+            // Highest score first, so the best lights are the ones kept.
+            return y.Score - x.Score;
         }
     }
     
