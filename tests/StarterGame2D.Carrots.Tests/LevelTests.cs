@@ -127,12 +127,16 @@ namespace StarterGame2D.Carrots.Tests
                 new VerticalPlatformComponent { Y_Speed = 60 });
             Carrots.Add(0, 70, null, null).SetObjectType(Carrots.Type("limit"), true);
             Carrots.Add(0, 30, null, null).SetObjectType(Carrots.Type("limit"), true);
+            T2DSceneObject sideways = Carrots.Add(-500, 50, "limit", VerticalPlatformComponent.Reverse,
+                new VerticalPlatformComponent { X_Speed = -60 });
+            Carrots.Add(-520, 50, null, null).SetObjectType(Carrots.Type("limit"), true);
             // A platform elsewhere, registered last, keeps its course.
             T2DSceneObject other = Carrots.Add(500, 50, "limit", VerticalPlatformComponent.Reverse,
                 new VerticalPlatformComponent { Y_Speed = 30 });
 
             Carrots.Tick(15);
             Assert.Equal(-60, platform.Physics.VelocityY);
+            Assert.Equal(60, sideways.Physics.VelocityX);
             Carrots.Tick(25);
             Assert.Equal(60, platform.Physics.VelocityY);
             Assert.Equal(30, other.Physics.VelocityY);
