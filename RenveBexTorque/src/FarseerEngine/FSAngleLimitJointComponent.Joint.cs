@@ -13,7 +13,7 @@ using FarseerGames.FarseerPhysics.Mathematics;
 namespace RenveBex.Torque.FarseerEngine
 {
     /// <summary>
-    /// Uses a FarseerGames.FarseerPhysics.Factories.JoitFactory to simulate an
+    /// Uses a FarseerGames.FarseerPhysics.Factories.JointFactory to simulate an
     /// AngleLimitJoint object.  This joint is used to keep a body within
     /// desired rotation limits.
     /// </summary>
