@@ -106,7 +106,7 @@ namespace StarterGame2D
 
             // if we've reached the target, find next path node
 
-			if (_destinationReached == true) 
+			if (_destinationReached) 
 			{
 				if (_movingForward)
 					_currentPathNode++;
@@ -166,8 +166,8 @@ namespace StarterGame2D
 					_targetObject.Position,
 					_speed);
 
-				float dx = (float)Math.Abs(_sceneObject.Position.X - _targetObject.Position.X);
-				float dy = (float)Math.Abs(_sceneObject.Position.Y - _targetObject.Position.Y);
+				float dx = Math.Abs(_sceneObject.Position.X - _targetObject.Position.X);
+				float dy = Math.Abs(_sceneObject.Position.Y - _targetObject.Position.Y);
 
 				double distance = Math.Sqrt((dx * dx) + (dy * dy));
 

@@ -77,12 +77,12 @@ namespace StarterGame2D
         {
             base.CopyTo(obj);
 
-            AiPlayerChaseComponent c = (AiPlayerChaseComponent)obj;
-            c.AIType = AIType;
-            c.Active = Active;
-            c.Speed = Speed;
-            c.TargetObject = TargetObject;
-            c.AttackDistance = AttackDistance;
+            AiPlayerChaseComponent newObject = (AiPlayerChaseComponent)obj;
+            newObject.AIType = AIType;
+            newObject.Active = Active;
+            newObject.Speed = Speed;
+            newObject.TargetObject = TargetObject;
+            newObject.AttackDistance = AttackDistance;
         }
         #endregion
 
@@ -114,13 +114,13 @@ namespace StarterGame2D
 
         private void _UpdateChase(float elapsed)
         {
-            // Velocity of length _speed aimed at the target, not a distance.
-            Vector2 distance = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _TargetObject.Position, _speed);
+            // Velocity of length _speed aimed at the target.
+            Vector2 velocity = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _TargetObject.Position, _speed);
 
             //Check to see if the pounce target is in sight
 
-            float dx = (float)System.Math.Abs(_sceneObject.Position.X - _TargetObject.Position.X);
-            float dy = (float)System.Math.Abs(_sceneObject.Position.Y - _TargetObject.Position.Y);
+            float dx = System.Math.Abs(_sceneObject.Position.X - _TargetObject.Position.X);
+            float dy = System.Math.Abs(_sceneObject.Position.Y - _TargetObject.Position.Y);
 
             double dTotalDistance = System.Math.Sqrt((dx * dx) + (dy * dy));
 
@@ -130,36 +130,36 @@ namespace StarterGame2D
                 AnimatedBadguyComponent character = _sceneObject.Components.FindComponent<AnimatedBadguyComponent>();
                 // Small vertical components are zeroed so that near-level targets do not trigger a
                 // jump.
-                if ((distance.Y > -1) && (distance.Y < 1)) 
+                if ((velocity.Y > -1) && (velocity.Y < 1)) 
                 {
-                    distance.Y = 0;
+                    velocity.Y = 0;
                 }
                 // Jumps only from the ground. InTheAir is set here, so the owner must have an
                 // AnimatedBadguyComponent.
-                if ((distance.Y < 0) && (!character.InTheAir)) 
+                if ((velocity.Y < 0) && (!character.InTheAir)) 
                 {
-                    distance.Y = -(jump_velocity);
+                    velocity.Y = -(jump_velocity);
                     character.InTheAir = true;
                 }
                 else if (character.InTheAir) 
                 {
                     // While airborne, adds 10 units per second of downward speed to the current
                     // vertical speed.
-                    distance.Y = (_sceneObject.Physics.VelocityY + 10 * elapsed);
+                    velocity.Y = (_sceneObject.Physics.VelocityY + 10 * elapsed);
                 }
-                _sceneObject.Physics.Velocity = distance;
+                _sceneObject.Physics.Velocity = velocity;
             }
             else
             {
                 // Out of range, the chaser stops completely.
-                _sceneObject.Physics.Velocity = new Vector2(0,0);
+                _sceneObject.Physics.Velocity = Vector2.Zero;
             }
 
         }
 
         private void _UpdateAvoid(float elapsed)
         {
-            Vector2 distance = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _TargetObject.Position, _speed);
+            Vector2 velocity = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _TargetObject.Position, _speed);
 
             float angle = T2DVectorUtil.AngleFromTarget(_sceneObject.Position, _TargetObject.Position);
             _sceneObject.Rotation = angle;
@@ -168,7 +168,7 @@ namespace StarterGame2D
 
             // Flees at _speed when the target is closer than 30 units. Otherwise it stays still.
             if (EnemyDistance < 30f)
-                _sceneObject.Physics.Velocity = Vector2.Negate(distance);
+                _sceneObject.Physics.Velocity = Vector2.Negate(velocity);
 
             else
                 _sceneObject.Physics.Velocity = Vector2.Zero;

@@ -120,7 +120,7 @@ namespace StarterGame2D
         /// </summary>
         public void PlayMyAnimation(T2DAnimationData animationData)
         {
-            if (AnimatedSprite.AnimationData != animationData || AnimatedSprite.IsAnimationPlaying == false)
+            if (AnimatedSprite.AnimationData != animationData || !AnimatedSprite.IsAnimationPlaying)
             {
                 AnimatedSprite.PlayAnimation(animationData);
                 AnimatedSprite.PlayAnimation();

@@ -159,7 +159,7 @@ namespace StarterGame2D
 
                     Y_Position = _sceneObject.Position.Y;
                     // Negative Y is upward here; 22 units per second initial rise.
-                    _sceneObject.Physics.VelocityY = -jump_variable;
+                    _sceneObject.Physics.VelocityY = -jump_velocity;
 
                     // With no horizontal input ever given, previous_direction is 0 and neither
                     // jump animation is chosen, leaving the current one running.
@@ -255,21 +255,21 @@ namespace StarterGame2D
             newObject._jump = _jump;
         }
 
-        int jump_variable = 22;
+        int jump_velocity = 22;
         /// <summary>
         /// Fires only while ammo is non-zero; each shot spends one. A negative ammo value would
         /// still fire.
         /// </summary>
         public void Fire()
         {
-            T2DSceneObject Playertemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
+            T2DSceneObject player = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
 
 
-            PlayerManagerComponent playerliferesource = Playertemplate.Components.FindComponent<PlayerManagerComponent>();
-            if (playerliferesource.Ammo != 0)
+            PlayerManagerComponent playerManager = player.Components.FindComponent<PlayerManagerComponent>();
+            if (playerManager.Ammo != 0)
             {
 
-                WeaponComponent weapon = Playertemplate.Components.FindComponent<WeaponComponent>();
+                WeaponComponent weapon = player.Components.FindComponent<WeaponComponent>();
                 // The weapon turns this into a vector, but FireWeapon picks its direction from the
                 // stick and facing instead.
                 weapon.DirectionAngle = SceneObject.Rotation;
@@ -277,7 +277,7 @@ namespace StarterGame2D
                 _Fireball = _soundBank.GetCue("Fireball");
                 _Fireball.Play();
 
-                playerliferesource.Ammo -= 1;
+                playerManager.Ammo -= 1;
 
             }
         }

@@ -81,12 +81,12 @@ namespace StarterGame2D
 
                 _explosion = _soundBank.GetCue("explosion");
                 _explosion.Play();
-                T2DSceneObject Playertemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
+                T2DSceneObject player = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
 
-                PlayerManagerComponent playerkillresource = Playertemplate.Components.FindComponent<PlayerManagerComponent>();
+                PlayerManagerComponent playerManager = player.Components.FindComponent<PlayerManagerComponent>();
 
                 // Counts down the enemies remaining on the player.
-                playerkillresource.Badguys -= 1;
+                playerManager.Badguys -= 1;
 
 
                 Owner.MarkForDelete = true;

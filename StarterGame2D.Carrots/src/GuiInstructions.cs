@@ -1,3 +1,4 @@
+using Microsoft.Xna.Framework.Input;
 using RenveBex.Torque.Core;
 using RenveBex.Torque.Sim;
 using RenveBex.Torque.GUI;
@@ -28,13 +29,13 @@ namespace StarterGame2D
             // only.
             int gamepadDevice = InputManager.Instance.FindDevice("gamepad0");
             InputMap.BindCommand(gamepadDevice, 1024, null, Game.Instance.ShowMainMenu);
-            InputMap.BindCommand(gamepadDevice, 2048, null, Game.Instance.ShowMainMenu);
+            InputMap.BindCommand(gamepadDevice, (int)Buttons.BigButton, null, Game.Instance.ShowMainMenu);
 
             int keyboard = InputManager.Instance.FindDevice("keyboard");
-            InputMap.BindCommand(keyboard, 65, null, Game.Instance.ShowMainMenu);
-            InputMap.BindCommand(keyboard, 13, null, Game.Instance.ShowMainMenu);
-            InputMap.BindCommand(keyboard, 27, null, Game.Instance.ShowMainMenu);
-            InputMap.BindCommand(keyboard, 66, null, Game.Instance.ShowMainMenu);
+            InputMap.BindCommand(keyboard, (int)Keys.A, null, Game.Instance.ShowMainMenu);
+            InputMap.BindCommand(keyboard, (int)Keys.Enter, null, Game.Instance.ShowMainMenu);
+            InputMap.BindCommand(keyboard, (int)Keys.Escape, null, Game.Instance.ShowMainMenu);
+            InputMap.BindCommand(keyboard, (int)Keys.B, null, Game.Instance.ShowMainMenu);
         }
     }
 }

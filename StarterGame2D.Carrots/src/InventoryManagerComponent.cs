@@ -15,14 +15,14 @@ namespace StarterGame2D
     {
         public T2DSceneObject SceneObject { get { return Owner as T2DSceneObject; } }
 
-        // items, selections, maximum capacity
+        // items, selections, item count
         private List<InventoryItemComponent> _listItems = new List<InventoryItemComponent>();
         private int _itemSelectedID = -1;
         /// <summary>
         /// Counts added items. It tracks _listItems.Count through AddItem and RemoveItem and bounds
         /// the selection wrap.
         /// </summary>
-        private int _maxItems;
+        private int _itemCount;
 
         [XmlIgnore]
         public int CurrentlySelectedItemID
@@ -99,8 +99,8 @@ namespace StarterGame2D
         public void SwitchToNextItem()
         {
             // Wraps from the last item to 0. With no items, the selection becomes -1.
-            if ((CurrentlySelectedItemID + 1) >= _maxItems)
-                CurrentlySelectedItemID = (_maxItems > 0) ? 0 : -1;
+            if ((CurrentlySelectedItemID + 1) >= _itemCount)
+                CurrentlySelectedItemID = (_itemCount > 0) ? 0 : -1;
             else
                 CurrentlySelectedItemID += 1;
         }
@@ -112,7 +112,7 @@ namespace StarterGame2D
         {
             // Wraps from 0 to the last item. With no items, the selection becomes -1.
             if ((CurrentlySelectedItemID - 1) < 0)
-                CurrentlySelectedItemID = _maxItems - 1;
+                CurrentlySelectedItemID = _itemCount - 1;
             else
                 CurrentlySelectedItemID -= 1;
         }
@@ -144,7 +144,7 @@ namespace StarterGame2D
                 item.UseItemEventName = eventName;
                 item.UseItemEventData = eventData;
                 _listItems.Add(item);
-                _maxItems++;
+                _itemCount++;
                 // The first item ever added becomes the selection automatically.
                 if (_listItems.Count == 1)
                     CurrentlySelectedItemID = 0;
@@ -173,12 +173,10 @@ namespace StarterGame2D
                 InventoryItemComponent item = GetItemByPosition(itemID);
                 if ((item != null) && (item.ItemCount >= amount))
                 {
-                    string tempItemEvent = item.UseItemEventName;
-                    string tempItemEventData = item.UseItemEventData;
-                    TorqueEvent<string> theEvent = new TorqueEvent<string>(tempItemEvent);
+                    TorqueEvent<string> theEvent = new TorqueEvent<string>(item.UseItemEventName);
                     // The event is posted before the count drops, and only when enough items
                     // remain.
-                    TorqueEventManager.Instance.MgrPostEvent<string>(theEvent, tempItemEventData);
+                    TorqueEventManager.Instance.MgrPostEvent<string>(theEvent, item.UseItemEventData);
                     item.ItemCount -= amount;
                 }
             }
@@ -194,7 +192,7 @@ namespace StarterGame2D
             InventoryItemComponent item = GetItemByName(name);
             if (!_listItems.Remove(item))
                 return;
-            _maxItems--;
+            _itemCount--;
             // Selection moves back one place rather than tracking the removed item. Example:
             // selection 2 becomes 1.
             if ((_itemSelectedID - 1) >= 0)

@@ -43,7 +43,7 @@ namespace StarterGame2D
         /// Holds the Ammo value read at registration. Each potion adds this amount: with Ammo 5 at
         /// registration, every potion adds 5.
         /// </summary>
-        private int _ammo2 = 0;
+        private int _ammoPerPotion = 0;
         public static T2DOnCollisionDelegate AddAmmo
         {
             get { return AddMoreAmmo; }
@@ -111,7 +111,7 @@ namespace StarterGame2D
             PlayerManagerComponent player = theirObject.Components.FindComponent<PlayerManagerComponent>();
             if (player.Lives >0 )
             {
-                player._ammo = player._ammo + player._ammo2;
+                player._ammo = player._ammo + player._ammoPerPotion;
                 player._score += 150;
                 _potion = _soundBank.GetCue("potion");
                 _potion.Play();
@@ -168,7 +168,7 @@ namespace StarterGame2D
             _soundBank = new Microsoft.Xna.Framework.Audio.SoundBank(Game.Instance.Engine.SFXDevice, "data/sounds/Sound Bank.xsb");
             // Must run after the base registration has applied the component's configured Ammo,
             // since that value becomes the per-potion amount.
-            _ammo2 = _ammo;
+            _ammoPerPotion = _ammo;
             return true;
         }
 

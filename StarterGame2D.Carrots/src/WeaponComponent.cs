@@ -88,9 +88,9 @@ namespace StarterGame2D
 
             if (Projectile != null)
             {
-                T2DSceneObject object_with_json = TorqueObjectDatabase.Instance.FindObject("Player") as T2DSceneObject;
+                T2DSceneObject player = TorqueObjectDatabase.Instance.FindObject("Player") as T2DSceneObject;
 
-                Single distance = Math.Abs(object_with_json.Position.X - Projectile.Position.X);
+                Single distance = Math.Abs(player.Position.X - Projectile.Position.X);
 
                 if (distance > 50)
                 {
@@ -128,31 +128,31 @@ namespace StarterGame2D
         /// </summary>
         public void FireWeapon()
         {
-            T2DSceneObject Playertemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
-            AnimatedCharacterComponent direction = Playertemplate.Components.FindComponent<AnimatedCharacterComponent>();
+            T2DSceneObject player = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
+            AnimatedCharacterComponent character = player.Components.FindComponent<AnimatedCharacterComponent>();
 
-            if (direction.Direction > 0)
+            if (character.Direction > 0)
             {
                 projectile_direction.X = 1;
 
 
 
             }
-            else if (direction.Direction < 0)
+            else if (character.Direction < 0)
             {
                 projectile_direction.X = -1;
 
             }
 
 
-            else if (direction.PreviousDirection > 0)
+            else if (character.PreviousDirection > 0)
             {
                 projectile_direction.X = 1;
 
             }
 
 
-            else if (direction.PreviousDirection < 0)
+            else if (character.PreviousDirection < 0)
             {
                 projectile_direction.X = -1;
 
@@ -202,11 +202,11 @@ namespace StarterGame2D
             ref T2DCollisionMaterial physicsMaterial)
 
         {
-            T2DSceneObject Playertemplate = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
+            T2DSceneObject player = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Player");
 
 
-            PlayerManagerComponent playerliferesource = Playertemplate.Components.FindComponent<PlayerManagerComponent>();
-            playerliferesource.Score += 200;
+            PlayerManagerComponent playerManager = player.Components.FindComponent<PlayerManagerComponent>();
+            playerManager.Score += 200;
             DestructibleComponent damageHandler =
                 theirObject.Components.FindComponent<DestructibleComponent>();
             if (damageHandler != null)

@@ -38,7 +38,7 @@ namespace StarterGame2D
                 player.Score += 1000;
                 _laugh = _soundBank.GetCue("laugh");
                 _laugh.Play();
-                GuiPlay guiPlay = new GuiPlay();
+                new GuiPlay();
                 ourObject.MarkForDelete = true;
             }
         }
@@ -59,9 +59,9 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            _1UPComponent _1upC = (_1UPComponent)obj;
-            _1upC.OneUpEffect = this.OneUpEffect;
-            _1upC._waveBank = this._waveBank;
+            _1UPComponent newObject = (_1UPComponent)obj;
+            newObject.OneUpEffect = this.OneUpEffect;
+            newObject._waveBank = this._waveBank;
         }
 
         protected override bool _OnRegister(TorqueObject owner)

@@ -184,7 +184,7 @@ namespace RenveBex.Torque
                 }
 
                 // Convert Move input to the velocity of the object along local axes.
-                _sceneObject.Physics.VelocityX = +(move.Sticks[0].X * 25);
+                _sceneObject.Physics.VelocityX = move.Sticks[0].X * 25;
                 // Stick Y grows upward, so it is negated to give screen velocity, where Y grows
                 // downward. Speed is stick value times 25. A full diagonal on the keyboard gives
                 // (25, -25), so diagonals move faster than straight moves.
