@@ -123,7 +123,7 @@ namespace StarterGame2D
 
 		private void _GoToNextPathNode(float elapsed)
 		{
-			string TargetShipName;
+			string targetNodeName;
 			if (_destinationReached)
 			{
 				if (_movingForward)
@@ -137,8 +137,8 @@ namespace StarterGame2D
 				else
 					_sceneObject.FlipX = true;
 
-				TargetShipName = PathName + _currentPathNode.ToString();
-				_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(TargetShipName);
+				targetNodeName = PathName + _currentPathNode.ToString();
+				_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(targetNodeName);
 				if (_targetObject == null)
 				{
 					if (_reverseAtEnd)
@@ -154,16 +154,16 @@ namespace StarterGame2D
 					}
 					else
 						_currentPathNode = 0;
-					TargetShipName = PathName + _currentPathNode.ToString();
-					_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(TargetShipName);
+					targetNodeName = PathName + _currentPathNode.ToString();
+					_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(targetNodeName);
 				}
 				_destinationReached = false;
 			}
 			else
 			{
 
-				TargetShipName = PathName + _currentPathNode.ToString();
-				_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(TargetShipName);
+				targetNodeName = PathName + _currentPathNode.ToString();
+				_targetObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>(targetNodeName);
 				// A missing current node, for example past the end of the path or a wrapped path
 				// with no node 0, halts the object.
 				if (_targetObject == null)
@@ -171,7 +171,6 @@ namespace StarterGame2D
 					_sceneObject.Physics.Velocity = Vector2.Zero;
 					return;
 				}
-				float angle = T2DVectorUtil.AngleFromTarget(_sceneObject.Position, _targetObject.Position);
 				_sceneObject.Physics.Velocity = T2DVectorUtil.VelocityFromTarget(_sceneObject.Position, _targetObject.Position, _speed);
 				float diff = Vector2.Distance(_sceneObject.Position, _targetObject.Position);
 				// A node counts as reached within 1 world unit of its centre.

@@ -30,7 +30,7 @@ namespace StarterGame2D
         /// <summary>
         /// -1 is the same value FindNearestPathNode returns when no node is near enough.
         /// </summary>
-        public int currrentPathNode = -1;
+        public int currentPathNode = -1;
     }
       
 
@@ -83,7 +83,6 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            CaterpillarComponent snakeComponent = obj as CaterpillarComponent;
         }
 
        
@@ -124,8 +123,7 @@ namespace StarterGame2D
                 AiPathFollowingComponent aipFollower = theirObject.Components.FindComponent<AiPathFollowingComponent>();
                 // Zero speed plus node 30 halts the follower: 30 lies past index 25, the last of
                 // Path0 to Path25.
-                float speed = 0f;
-                aipFollower.Speed = speed;
+                aipFollower.Speed = 0f;
                 aipFollower.CurrentPathNode = 30; // a value beyond the end of the path list
             }
             return;

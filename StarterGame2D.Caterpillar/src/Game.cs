@@ -65,7 +65,7 @@ namespace StarterGame2D
             int nodeNumber = -1;
             int node;
             int parity;
-            int ourPosition;
+            int difference;
 
             foreach (T2DSceneObject pathNode in Instance.PathList)
             {
@@ -79,10 +79,10 @@ namespace StarterGame2D
                     {
                         // The cast truncates, so a gap of 59.9 becomes 59 and still passes the 60
                         // limit.
-                        ourPosition = (int)Math.Abs(pathNode.Position.Y - YPos);
-                        if (ourPosition < minDifference)
+                        difference = (int)Math.Abs(pathNode.Position.Y - YPos);
+                        if (difference < minDifference)
                         {
-                            minDifference = ourPosition;
+                            minDifference = difference;
                             nodeNumber = node;
                         }
                     }
@@ -99,10 +99,10 @@ namespace StarterGame2D
                     }
                     else
                     {
-                        ourPosition = (int)Math.Abs(pathNode.Position.Y - YPos);
-                        if (ourPosition < minDifference)
+                        difference = (int)Math.Abs(pathNode.Position.Y - YPos);
+                        if (difference < minDifference)
                         {
-                            minDifference = ourPosition;
+                            minDifference = difference;
                             nodeNumber = node;
                         }
                     }
@@ -153,7 +153,7 @@ namespace StarterGame2D
 
         public void WinScreen()
         {
-            if (GuiWinScreen.isCalled == false)
+            if (!GuiWinScreen.isCalled)
             {
                 T2DSceneObject soundSceneObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("soundSceneObject");
 
@@ -173,7 +173,7 @@ namespace StarterGame2D
 
         public void LoseScreen()
         {
-            if (GuiLoseScreen.isCalled == false)
+            if (!GuiLoseScreen.isCalled)
             {
                 T2DSceneObject soundSceneObject = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("soundSceneObject");
 
@@ -208,7 +208,7 @@ namespace StarterGame2D
             // scene-object view.
             T2DSceneObject head = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Head1");
             _katArray[0] = new Katerpillar("Head1",true,true,head);
-            _katArray[0].currrentPathNode = -1;
+            _katArray[0].currentPathNode = -1;
             // Maps SegmentN to index N-1, so Segment2 lands at 1 and Segment13 at 12.
             for (int i = 2; i <= 13; ++i)
             {

@@ -48,7 +48,7 @@ namespace StarterGame2D
                                         Game.Instance.ShowMainMenu);
 
             // Allow the keys to be used as well
-            int KeyboardId = (int)InputManager.Instance.FindDevice("keyboard");
+            int KeyboardId = InputManager.Instance.FindDevice("keyboard");
 
             // The keyboard gets the same exit as the gamepad, so the screen can be left without a
             // controller.

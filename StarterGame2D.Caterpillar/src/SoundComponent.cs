@@ -90,9 +90,9 @@ namespace StarterGame2D
         public override void CopyTo(TorqueComponent obj)
         {
             base.CopyTo(obj);
-            SoundComponent scriptComponent = (SoundComponent)obj;
-            scriptComponent.PlayFixedSound = this.PlayFixedSound;
-            scriptComponent.FixedSoundName = this.FixedSoundName;
+            SoundComponent component = (SoundComponent)obj;
+            component.PlayFixedSound = this.PlayFixedSound;
+            component.FixedSoundName = this.FixedSoundName;
         }
 
         public void PlaybackFixedSound(string SoundName)
@@ -114,8 +114,7 @@ namespace StarterGame2D
             if (_soundBank != null)
             {
                 // Each call takes a fresh cue, so several one-shot sounds can overlap.
-                Cue SpecialCue = _soundBank.GetCue(SoundName);
-                SpecialCue.Play();
+                _soundBank.GetCue(SoundName).Play();
             }
         }
 

@@ -213,12 +213,12 @@ namespace StarterGame2D
 			TorqueObjectDatabase.Instance.Register(p);
 
 			//sound
-			T2DSceneObject menuchannel = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Cage");
+			T2DSceneObject cage = TorqueObjectDatabase.Instance.FindObject<T2DSceneObject>("Cage");
 			// The shot sound plays through the object named "Cage". If that object or its
 			// SoundComponent is missing, the shot is silent.
-			if (menuchannel != null)
+			if (cage != null)
 			{
-				SoundComponent sc = menuchannel.Components.FindComponent<SoundComponent>();
+				SoundComponent sc = cage.Components.FindComponent<SoundComponent>();
 				if (sc != null)
 					sc.PlaySound(sc.FixedSoundName);
 			}
@@ -236,13 +236,13 @@ namespace StarterGame2D
 			{
 				d.ReduceHealth(_hitPoints, theirObject);
 				//score
-				string objType;
+				string namePrefix;
 				// Any non-empty name shorter than four characters makes Substring throw.
 				if (theirObject.Name.Equals(""))
-					objType = "?";
+					namePrefix = "?";
 				else
-					objType = theirObject.Name.Substring(0, 4);
-				switch (objType)
+					namePrefix = theirObject.Name.Substring(0, 4);
+				switch (namePrefix)
 				{
 					case "Head":
 						Game.Instance.GameState.Score += 600;
@@ -311,12 +311,12 @@ namespace StarterGame2D
 			if (d != null)
 			{
 				d.ReduceHealth(_hitPoints, theirObject);
-				string objType;
+				string namePrefix;
 				if (theirObject.Name.Equals(""))
-					objType = "?";
+					namePrefix = "?";
 				else
-					objType = theirObject.Name.Substring(0, 4);
-				switch (objType)
+					namePrefix = theirObject.Name.Substring(0, 4);
+				switch (namePrefix)
 				{
 
 					case "Bird":
@@ -362,29 +362,28 @@ namespace StarterGame2D
 		}
 
 		//if the hit segment has a tail, turn that tail into a new head and send it on along the path
-		static void ChangeChild(T2DSceneObject theirObject, int numIndex)
+		static void ChangeChild(T2DSceneObject theirObject, int prefixLength)
 		{
 			// Example: "Head3" with index 4 gives 3, and KatArray holds segment 3 at index 2.
-			string number = theirObject.Name.Substring(numIndex);
-			int parseNum = int.Parse(number);
-			int sTail = parseNum + 1;
-			string sTailNum = sTail.ToString();
+			string number = theirObject.Name.Substring(prefixLength);
+			int segmentNumber = int.Parse(number);
+			int tailNumber = segmentNumber + 1;
 			// Only a segment whose tail flag is set promotes the next entry. Parse errors or a
 			// last index out of range throw.
-			if (Game.Instance.KatArray[parseNum - 1].hasTail == true) //check if segment has tail
+			if (Game.Instance.KatArray[segmentNumber - 1].hasTail) //check if segment has tail
 			{
-				T2DSceneObject tail = Game.Instance.KatArray[sTail - 1].katSceneObject;
+				T2DSceneObject tail = Game.Instance.KatArray[tailNumber - 1].katSceneObject;
 				// check for null object
 				if (tail == null)
 				{
 					return;
 				}
 				// The new name keeps the tail's own number, so later hits parse it as a head.
-				tail.Name = "Head" + sTailNum; //add name
-				Game.Instance.KatArray[sTail - 1].katName = tail.Name; //add name to kat array
+				tail.Name = "Head" + tailNumber; //add name
+				Game.Instance.KatArray[tailNumber - 1].katName = tail.Name; //add name to kat array
 				TorqueObjectType objType = TorqueObjectDatabase.Instance.GetObjectType("objHead");//get new kind of tail
 				tail.SetObjectType(objType , true); //force objtype onto tail
-				Game.Instance.KatArray[sTail - 1].isHead = true; //set registry as head
+				Game.Instance.KatArray[tailNumber - 1].isHead = true; //set registry as head
 				T2DStaticSprite spriteTail = tail as T2DStaticSprite;
 				T2DStaticSprite head = Game.Instance.Head;
 				// Takes the current head's material so the promoted tail looks like a head.
@@ -401,7 +400,7 @@ namespace StarterGame2D
 				}
 				// Clearing the flag stops a second hit on the same segment from promoting the tail
 				// again.
-				Game.Instance.KatArray[parseNum - 1].hasTail = false; //remove pointer
+				Game.Instance.KatArray[segmentNumber - 1].hasTail = false; //remove pointer
 				tail.UpdateSpatialData(); //position update
 				
 			}
