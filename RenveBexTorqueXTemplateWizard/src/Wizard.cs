@@ -76,9 +76,7 @@ namespace RenveBex.TorqueX.TemplateWizard
         public bool ShouldAddProjectItem(string filePath)
         {
             // Without a delegate every item is added.
-            return (_wiz == null)
-                    ? true
-                    : _wiz.ShouldAddProjectItem(filePath);
+            return _wiz == null || _wiz.ShouldAddProjectItem(filePath);
         }
 
         #endregion

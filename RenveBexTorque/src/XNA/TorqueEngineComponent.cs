@@ -63,7 +63,7 @@ namespace RenveBex.Torque.XNA
 			{
 				// Negative values clamp to zero, so the scale can pause engine time but never run
 				// it backwards; for example, -0.5 becomes 0 and 2.0 stays 2.0.
-				_gameTimeScale = (float)Math.Max(0.0f, value);
+				_gameTimeScale = Math.Max(0.0f, value);
 			}
 		}
 

@@ -43,9 +43,9 @@ namespace RenveBex.Torque.Core.Xml
                 // GetGetMethod and GetSetMethod with no arguments return only public accessors,
                 // and null otherwise. The property counts as static if either public accessor is
                 // static.
-                bool isStatic1 = _property.GetGetMethod() != null && _property.GetGetMethod().IsStatic;
-                bool isStatic2 = _property.GetSetMethod() != null && _property.GetSetMethod().IsStatic;
-                return isStatic1 || isStatic2;
+                bool isGetterStatic = _property.GetGetMethod() != null && _property.GetGetMethod().IsStatic;
+                bool isSetterStatic = _property.GetSetMethod() != null && _property.GetSetMethod().IsStatic;
+                return isGetterStatic || isSetterStatic;
             }
         }
 

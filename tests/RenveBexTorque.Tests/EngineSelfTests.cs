@@ -13,9 +13,9 @@ using Assert = Xunit.Assert;
 namespace RenveBexTorque.Tests
 {
     /// <summary>
-    /// The engine's own first-commit tests, and the engine jobs they and 001's camera rest on.
+    /// The engine's own self-tests, and the engine jobs they and CustomCamera rest on.
     /// </summary>
-    public class FirstCommitTests
+    public class EngineSelfTests
     {
         class Pooled : ObjectPooler.IResetable
         {
