@@ -347,19 +347,19 @@ namespace RenveBex.Torque.Components
         {
             base.CopyTo(obj);
 
-            MoveComponent end = (MoveComponent)obj;
+            MoveComponent target = (MoveComponent)obj;
             // Copies values only; the target keeps its own interface objects.
-            end.Transform = Transform;
-            end.ExportRenderTransform = ExportRenderTransform;
-            end.Visible = Visible;
-            end.VisibilityLevel = VisibilityLevel;
-            end.OnCollision = OnCollision;
-            end.Elasticity = Elasticity;
-            end.Friction = Friction;
-            end.Gravity = Gravity;
-            end.Velocity = Velocity;
-            end.RotVelocity = RotVelocity;
-            end.Static = Static;
+            target.Transform = Transform;
+            target.ExportRenderTransform = ExportRenderTransform;
+            target.Visible = Visible;
+            target.VisibilityLevel = VisibilityLevel;
+            target.OnCollision = OnCollision;
+            target.Elasticity = Elasticity;
+            target.Friction = Friction;
+            target.Gravity = Gravity;
+            target.Velocity = Velocity;
+            target.RotVelocity = RotVelocity;
+            target.Static = Static;
         }
         #endregion
 

@@ -270,9 +270,9 @@ namespace RenveBex.Torque.Components
         {
             base.CopyTo(obj);
 
-            TSRenderComponent end = (TSRenderComponent)obj;
-            end.ShapeName = this.ShapeName;
-            end.OnCollision = this.OnCollision;
+            TSRenderComponent target = (TSRenderComponent)obj;
+            target.ShapeName = this.ShapeName;
+            target.OnCollision = this.OnCollision;
         }
 
         protected internal override bool _OnRegister(TorqueObject owner)

@@ -560,15 +560,15 @@ namespace RenveBex.Torque.Materials
                             // diagonal. For example, with ObjectSize 30x40 (diagonal 50, limit
                             // 500), a light 600 units away with LinearAttenuation 0.01 scores 600
                             // - 100 = 500 and is skipped, while one at 550 scores 450 and is kept.
-                            float test1 = _objectSize.Length() * 10;
-                            float test2 = dist.Length();
+                            float reachLimit = _objectSize.Length() * 10;
+                            float reachDistance = dist.Length();
                             // Float division means a LinearAttenuation of zero gives infinity
-                            // here, so test2 becomes negative infinity and the light always passes
-                            // the reach test.
-                            float test3 = 1f / lights[i].LinearAttenuation;
+                            // here, so reachDistance becomes negative infinity and the light
+                            // always passes the reach test.
+                            float attenuationRange = 1f / lights[i].LinearAttenuation;
 
-                            test2 -= test3;
-                            if (test2 < test1)
+                            reachDistance -= attenuationRange;
+                            if (reachDistance < reachLimit)
                             {
                                 culledLights.Add(lights[i]);
                             }
@@ -606,10 +606,10 @@ namespace RenveBex.Torque.Materials
                         // For a directional light, Position is carried through the top of the
                         // world matrix stack and X and Y are negated while Z is kept, giving the
                         // vector form this effect reads.
-                        Vector3 temp = Vector3.Transform(culledLights[i].Position, srs.World.Top);
-                        _positions[i].X = -temp.X;
-                        _positions[i].Y = -temp.Y;
-                        _positions[i].Z = temp.Z;
+                        Vector3 position = Vector3.Transform(culledLights[i].Position, srs.World.Top);
+                        _positions[i].X = -position.X;
+                        _positions[i].Y = -position.Y;
+                        _positions[i].Z = position.Z;
                     }
 
                     if (culledLights[i] is SpotLight2DAdv)

@@ -76,8 +76,7 @@ namespace RenveBex.Torque.SceneGraph
             int x = (int)(ratio.X * realPosition.X);
             int y = (int)(ratio.Y * realPosition.Y);
 
-            Rectangle realRectangle = new Rectangle(x, y, adjustedWidth, adjustedHeight);
-            return realRectangle;
+            return new Rectangle(x, y, adjustedWidth, adjustedHeight);
         }
 
         /// <summary>
@@ -99,8 +98,7 @@ namespace RenveBex.Torque.SceneGraph
             int x = (int)(ratio.X * realPosition.X);
             int y = (int)(ratio.Y * realPosition.Y);
 
-            Rectangle realRectangle = new Rectangle(x, y, adjustedWidth, adjustedHeight);
-            return realRectangle;
+            return new Rectangle(x, y, adjustedWidth, adjustedHeight);
         }
     }
 }

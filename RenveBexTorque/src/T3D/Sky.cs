@@ -195,8 +195,7 @@ namespace RenveBex.Torque.T3D
             srs.World.Push();
 
             Matrix mx = Matrix.Identity;
-            Vector3 v = srs.CameraPosition;
-            mx.Translation = v;
+            mx.Translation = srs.CameraPosition;
             srs.World.LoadMatrix(mx);
 
             _renderSky(srs);
@@ -221,8 +220,7 @@ namespace RenveBex.Torque.T3D
             Assert.Fatal(_vb.IsNull, "doh");
             Assert.Fatal(_ib.IsNull, "doh");
             // Create vertex buffer 
-            int maxsize = 0;
-            maxsize = 24 * GFXVertexFormat.VertexSize;
+            int maxsize = 24 * GFXVertexFormat.VertexSize;
             _vb = ResourceManager.Instance.CreateVertexBuffer(ResourceProfiles.ManualStaticVBProfile, maxsize);
 
             // Set up quad vertex data
